@@ -28,13 +28,6 @@ public abstract class EngineTest : IDisposable
 
 	protected string log { get { return output.ToString (); } }
 
-	protected static GameObject Child (GameObject parent, string name)
-	{
-		GameObject child = new GameObject (name);
-		child.transform.SetParent (parent.transform);
-		return child;
-	}
-
 	// An object with a collider, to be sent to a trigger or collision message.
 	protected static Collider Body (string tag)
 	{

@@ -50,11 +50,10 @@ public class ScriptTests : EngineTest
 		group.AddComponent<EnemiesRigSwitch> ();
 		GameObject[] children = new GameObject[4];
 		for (int i = 0; i < 4; i += 2) {
-			children [i] = Child (group, "Trigger " + i);
+			children [i] = GameplayScene.Make ("Trigger " + i, group);
 			children [i].AddComponent<PlayerTriggered> ();
 			children [i].AddComponent<bl_MiniMapItem> ();
-			children [i + 1] = Child (group, "Rig " + i);
-			children [i + 1].SetActive (false);
+			children [i + 1] = GameplayScene.Make ("Rig " + i, group, false);
 		}
 
 		children [2].SendMessage ("OnTriggerEnter", Body ("Enemy"));
@@ -79,7 +78,7 @@ public class ScriptTests : EngineTest
 		PlayerWeaponManager weapons = person.AddComponent<PlayerWeaponManager> ();
 		weapons.allWeapons = new [] { new GameObject ("Baton"), new GameObject ("Bat") };
 		foreach (GameObject weapon in weapons.allWeapons)
-			Child (weapon, "Mesh").AddComponent<vMeleeWeapon> ();
+			GameplayScene.Make ("Mesh", weapon).AddComponent<vMeleeWeapon> ();
 		weapons.SwitchBtn = new GameObject ("SwitchBtn").AddComponent<Image> ();
 		weapons.SwitchBtn.gameObject.SetActive (false);
 		weapons.BatonSprite = new Sprite ();
