@@ -28,7 +28,7 @@ public class TrafficAI : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Traffic"))
+        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("Traffic") || other.gameObject.CompareTag("Enemy") || other.gameObject.CompareTag("Civillians"))
         {
             isInTrigger = false;
         }

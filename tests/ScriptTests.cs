@@ -120,6 +120,29 @@ public class ScriptTests : EngineTest
 	}
 
 	[Fact]
+	public void CarStopsForACivilianAndGoesOnHalfASecondAfterItLeaves ()
+	{
+		GameObject car = new GameObject ("Car");
+		car.AddComponent<SWS.splineMove> ().waypoints = new [] { new Vector3 (0, 0, 100) };
+		TrafficAI traffic = car.AddComponent<TrafficAI> ();
+		traffic.wheels = Enumerable.Range (0, 4).Select (i => GameplayScene.Make ("Wheel " + i, car)).ToArray ();
+		Collider civilian = Body ("Civillians");
+
+		car.SendMessage ("OnTriggerEnter", civilian);
+		PlayerLoop.Run (1f);
+		Assert.Equal (new Vector3 (), car.transform.position);
+		Assert.All (traffic.wheels, wheel => Assert.Equal (0f, wheel.transform.eulerAngles.x));
+
+		car.SendMessage ("OnTriggerExit", civilian);
+		PlayerLoop.Frame (1 / 60f);
+		Assert.All (traffic.wheels, wheel => Assert.Equal (25f, wheel.transform.eulerAngles.x));
+		PlayerLoop.Run (0.45f);
+		Assert.Equal (new Vector3 (), car.transform.position);
+		PlayerLoop.Run (0.15f);
+		Assert.NotEqual (new Vector3 (), car.transform.position);
+	}
+
+	[Fact]
 	public void HintsChangeEveryTwoSecondsNeverTwiceRunning ()
 	{
 		string[] hints = { "Stay in cover", "Use the baton" };
