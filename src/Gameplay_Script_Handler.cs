@@ -64,7 +64,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         ConsoliGSSUtills.logScreen("User started playing : " + selectedLevel_Prefs);
         ConsoliGSSUtills.hideBanner();
 
-        if (selectedLevel_Prefs <= totalLevels.Length) {
+        if (selectedLevel_Prefs < totalLevels.Length) {
 			loadNextLevel (selectedLevel_Prefs);
 		}
 
@@ -76,13 +76,16 @@ public class Gameplay_Script_Handler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The objective shows 2 s after load, or 9 s when the level has a 7 s cutscene.
+	/// The objective shows 2 s after load, or 9 s when the level has a 7 s cutscene; with no such
+	/// level, none.
 	/// </summary>
 	IEnumerator loadScreenDisplay()
 	{
 		loadingScreenObject.SetActive (true);
 		yield return new WaitForSeconds (2.0f);
 		loadingScreenObject.SetActive (false);
+		if (selectedLevel_Prefs >= totalLevels.Length)
+			yield break;
 
 		if (totalLevels[selectedLevel_Prefs].GetComponent<LevelHandler> ().hasCutScene) {
 			hide_all_game_play_buttons ();

@@ -161,7 +161,7 @@ public class GoogleGameCenter : MonoBehaviour
 												Social.LoadUsers(new string[] {lb.scores[0].userID}, (users) =>
 												{
 														string msg = "Leaderboard loading: " + lb.title + " count = " + lb.scores.Length;
-														IUserProfile u = users[0];
+														IUserProfile u = users.Length > 0 ? users[0] : null;
 														IScore s = lb.scores[0];
 														msg += "\n" + s.formattedValue + " by " + (u != null ? u.userName : "**unk_" + s.userID + "**");
 														Debug.Log(msg);
@@ -170,9 +170,7 @@ public class GoogleGameCenter : MonoBehaviour
 														if (u != null) {
 															topScoreInfo.name =u.userName;
 														}
-														// The score is read back from its display string
-														// rather than from a numeric field.
-														topScoreInfo.score = System.Convert.ToInt64(s.formattedValue);
+														topScoreInfo.score = s.value;
 														Debug.Log("Top User Fetched with UserName:::"+topScoreInfo.name+" Having Score:: "+topScoreInfo.score);
 														
 

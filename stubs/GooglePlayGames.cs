@@ -66,7 +66,7 @@ namespace GooglePlayGames
 
 		class Score : IScore
 		{
-			public long value;
+			public long value { get; set; }
 			public string userID { get; set; }
 			public string formattedValue { get { return value.ToString (); } }
 		}

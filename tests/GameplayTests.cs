@@ -61,6 +61,13 @@ public class GameplayTests : EngineTest
 		Assert.True (gsh.gp_1.activeSelf && gsh.gp_2.activeSelf && gsh.gp_3.activeSelf);
 		Assert.True (gsh.objective_dailoug.activeSelf);
 		Assert.Equal (gsh.objectiveText [0], scene.objective.text);
+
+		// The level after the last one: none is loaded, and the start still ends its loading screen.
+		PlayerPrefs.SetInt ("Selected_level", gsh.totalLevels.Length);
+		SceneManager.LoadScene (2);
+		PlayerLoop.Run (2.1f);
+		Assert.False (scene.handler.totalLevels [1].activeSelf || scene.handler.totalLevels [2].activeSelf);
+		Assert.False (scene.handler.loadingScreenObject.activeSelf || scene.handler.objective_dailoug.activeSelf);
 	}
 
 	[Fact]
