@@ -157,11 +157,11 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// <summary>
     /// Uses scaled time, so the 3 s wait barely advances while the game is paused or has ended.
     /// </summary>
-    public IEnumerator DelayWaitDied(bool temp)
+    public IEnumerator DelayWaitDied(bool allEnemiesDied)
     {
         yield return new WaitForSeconds(3.0f);
 
-        if (temp)
+        if (allEnemiesDied)
         {
             this.level_complete_dailoug();
         }
@@ -213,14 +213,14 @@ public class Gameplay_Script_Handler : MonoBehaviour
 		gp_3.SetActive(true);
 	}
 		
-	void objective_text(string temp)
+	void objective_text(string objective)
 	{
-		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = temp;
+		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = objective;
 	}
 
-	public void showSecondaryObjective(string temp)
+	public void showSecondaryObjective(string objective)
 	{
-		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = temp;
+		objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = objective;
 	}
 		
 	public void Ok_dailoug_pressed()
@@ -300,7 +300,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 		level_complete.SetActive (true);
 	}
 
-	public void level_fail_dailoug(string temp)
+	public void level_fail_dailoug(string failMessage)
 	{
 		// Only the first of fail or complete runs. If the player dies within 3 s of the last kill,
 		// both delays run and the earlier call wins.
@@ -316,7 +316,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 			Handheld.Vibrate ();
 			Time.timeScale = 0.0000001f;
 
-			failText.text = temp;
+			failText.text = failMessage;
 			level_fail.SetActive (true);
 			showAds ();
 		}
