@@ -4,14 +4,15 @@ public class EnemiesRigSwitch : MonoBehaviour
 {
 	
 	/// <summary>
-	/// Child a is removed and child a+1 is shown in its place, so the rig at a+1 must start
-	/// inactive.
+	/// Child triggerIndex is removed and child triggerIndex+1 is shown in its place, so the rig at
+	/// triggerIndex+1 must start inactive.
 	/// </summary>
-	public void ActiveAIComponent(int a)
+	public void ActiveAIComponent(int triggerIndex)
     {
-		Destroy(gameObject.transform.GetChild(a).gameObject);
-		// Destroy only takes effect at the end of the frame, so child a can still be read here.
-		gameObject.transform.GetChild(a).GetComponent<bl_MiniMapItem>().DestroyItem(true);
-		gameObject.transform.GetChild(a + 1).gameObject.SetActive(true);
+		Destroy(gameObject.transform.GetChild(triggerIndex).gameObject);
+		// Destroy only takes effect at the end of the frame, so child triggerIndex can still be read
+		// here.
+		gameObject.transform.GetChild(triggerIndex).GetComponent<bl_MiniMapItem>().DestroyItem(true);
+		gameObject.transform.GetChild(triggerIndex + 1).gameObject.SetActive(true);
     }
 }

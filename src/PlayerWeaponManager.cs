@@ -14,7 +14,7 @@ public class PlayerWeaponManager : MonoBehaviour {
 	
 	}
 
-	public void assignWeapon(int temp){
+	public void assignWeapon(int weaponSlot){
 
 		for (int a = 0; a < allWeapons.Length; a++) {
 		
@@ -22,12 +22,12 @@ public class PlayerWeaponManager : MonoBehaviour {
 		
 		}
 
-		// Slot temp maps to allWeapons[temp-1]; its first child must hold a vMeleeWeapon.
-		if (temp != 0) {
+		// weaponSlot maps to allWeapons[weaponSlot-1]; its first child must hold a vMeleeWeapon.
+		if (weaponSlot != 0) {
 
-			this.gameObject.GetComponent<vMeleeManager> ().rightWeapon=allWeapons [temp - 1].transform.GetChild(0).
+			this.gameObject.GetComponent<vMeleeManager> ().rightWeapon=allWeapons [weaponSlot - 1].transform.GetChild(0).
 				GetComponent<vMeleeWeapon> ();
-			allWeapons [temp - 1].SetActive (true);
+			allWeapons [weaponSlot - 1].SetActive (true);
 			// The icon shows what the next press switches to.
 			SwitchBtn.sprite = PunchSprite;
 

@@ -8,9 +8,9 @@ public class WeaponHealth_Handler : MonoBehaviour
 
     public bool haveWeapon = false;
 
-    public void setHealth(int temp)
+    public void setHealth(int health)
     {
-        totalWeapon_Health = temp;
+        totalWeapon_Health = health;
     }
     public int getHealth()
     {
